@@ -69,6 +69,103 @@ public class pista : MonoBehaviour
   };
 
   /// <summary>
+  /// Reads Resources/pistas/NAME: one line a grid row, one character a quad. Builds the pieces under
+  /// objPista, the path from the start piece back to it, the start direction and the grid slots.
+  /// </summary>
+  public static void carregaPista(GameObject objPista, string nomePista)
+  {
+    if (pista.prefabReta == null)
+    {
+      pista.prefabReta = (GameObject) Resources.Load("reta");
+      pista.prefabCurva = (GameObject) Resources.Load("curva");
+      pista.prefabLargada = (GameObject) Resources.Load("largada");
+      pista.prefabWayPoint = (GameObject) Resources.Load("waypoint");
+    }
+    Array.Clear(pista.PQuads);
+    Array.Clear(pista.CaminhoPista);
+    Array.Clear(pista.Posicao);
+    pista.rows = pista.cols = pista.iniDir = 0;
+    pista.uboundCaminhoPista = -1;
+    pista.PistaInvalida = true;
+    TextAsset arquivo = (TextAsset) Resources.Load("pistas/" + nomePista);
+    if (arquivo == null)
+      return;
+    string[] linhas = arquivo.text.Split(new char[2]{ '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+    // A heading is an index into these: north, east, south, west; its y angle is index * 90.
+    int[] passoLinha = new int[4]{ -1, 0, 1, 0 };
+    int[] passoColuna = new int[4]{ 0, 1, 0, -1 };
+    int linha = -1;
+    int coluna = 0;
+    int dir = 0;
+    pista.rows = linhas.Length;
+    for (int r = 0; r < pista.rows; ++r)
+    {
+      pista.cols = Math.Max(pista.cols, linhas[r].Length);
+      for (int c = 0; c < linhas[r].Length; ++c)
+      {
+        pista.PQuads[r, c] = (byte) linhas[r][c];
+        if ("^>v<".IndexOf(linhas[r][c]) >= 0)
+        {
+          linha = r;
+          coluna = c;
+          dir = "^>v<".IndexOf(linhas[r][c]);
+        }
+      }
+    }
+    if (linha < 0)
+      return;
+    int linhaLargada = linha;
+    int colunaLargada = coluna;
+    pista.iniDir = dir * 90;
+    Vector3 largada = new Vector3((float) (coluna * 100), 0.0f, (float) (-linha * 100));
+    // Two abreast, 15 either side of the centre line: the first pair 40 behind the line, each next
+    // pair 20 further back.
+    for (int slot = 1; slot <= 10; ++slot)
+      pista.Posicao[slot] = largada + Quaternion.Euler(0.0f, (float) pista.iniDir, 0.0f) * new Vector3(slot % 2 == 1 ? -15f : 15f, 0.0f, (float) (-40 - 20 * ((slot - 1) / 2)));
+    int quads = 0;
+    do
+    {
+      if (linha < 0 || coluna < 0 || linha >= pista.rows || coluna >= pista.cols)
+        return;
+      char peca = (char) pista.PQuads[linha, coluna];
+      int entrada = dir;
+      GameObject prefab = pista.prefabReta;
+      // A straight lies along its line: 0 north-south, 90 east-west.
+      int angulo = dir % 2 * 90;
+      if (peca == '/' || peca == '\\')
+      {
+        // Heading east, '/' turns north and '\' turns south. A curve at angle a joins the sides
+        // at headings a and a + 90.
+        dir = peca == '/' ? dir ^ 1 : 3 - dir;
+        prefab = pista.prefabCurva;
+        int lado = (entrada + 2) % 4;
+        angulo = ((lado + 1) % 4 == dir ? lado : dir) * 90;
+      }
+      else if (quads == 0)
+      {
+        prefab = pista.prefabLargada;
+        angulo = pista.iniDir;
+      }
+      else if (peca != (dir % 2 == 1 ? '-' : '|'))
+        return;
+      Vector3 pos = new Vector3((float) (coluna * 100), 0.0f, (float) (-linha * 100));
+      pista.criaPecaPista(objPista, prefab, pos, Quaternion.Euler(0.0f, (float) angulo, 0.0f));
+      pista.criaPecaPista(objPista, pista.prefabWayPoint, pos, Quaternion.Euler(0.0f, (float) (dir * 90), 0.0f));
+      pistaCaminhoPista ponto = new pistaCaminhoPista();
+      ponto.left = coluna * 100;
+      ponto.Top = linha * 100;
+      ponto.Angulo = dir * 90;
+      ponto.Velocidade = prefab == pista.prefabCurva ? 50 : 100;
+      pista.CaminhoPista[quads] = ponto;
+      pista.uboundCaminhoPista = quads++;
+      linha += passoLinha[dir];
+      coluna += passoColuna[dir];
+    }
+    while (quads < pista.MAXCAMINHO && (linha != linhaLargada || coluna != colunaLargada));
+    pista.PistaInvalida = linha != linhaLargada || coluna != colunaLargada;
+  }
+
+  /// <summary>
   /// The piece is parented to the track first so that position and rotation are local to it; the
   /// scale is reset to unit size.
   /// </summary>

@@ -116,6 +116,8 @@ public class principal : MonoBehaviour
     component.posicao = principal.QtdCarros;
   }
 
+  public virtual void FixedUpdate() => principal.CalculaPosicoes();
+
   /// <summary>
   /// Ranks cars by laps, then waypoint, then distance to the waypoint, by swapping posicao values;
   /// positions freeze once the race has ended.
@@ -157,7 +159,7 @@ public class principal : MonoBehaviour
       voltasCarro = moveCarro.getVoltas();
       pontoCarro = moveCarro.getPonto();
       distCarro = moveCarro.Carrinho_DistPonto;
-      for (int index2 = 1; index2 < carros.Length; ++index2)
+      for (int index2 = 0; index2 < carros.Length; ++index2)
       {
         outroCarro = carros[index2];
         moveOutro = (MoveCar) outroCarro.transform.GetComponent(typeof (MoveCar));
