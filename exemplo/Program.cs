@@ -176,8 +176,9 @@ public static class Jogo
         Transform objeto = Acha(p[1]).transform;
         Vector3 antes = objeto.position;
         objeto.localPosition = new Vector3(N(2), N(3), N(4));
-        if (objeto.GetComponent<Rigidbody>() != null)
-          objeto.GetComponent<Rigidbody>().velocity = (objeto.position - antes) * (1 / Time.deltaTime);
+        Rigidbody corpo = objeto.GetComponent<Rigidbody>();
+        if (corpo != null)
+          corpo.velocity = (objeto.position - antes) * (1 / Time.deltaTime);
         break;
       case "roda":
         WheelCollider roda = Acha(p[1]).GetComponent<WheelCollider>();

@@ -104,11 +104,12 @@ public class pista : MonoBehaviour
       for (int c = 0; c < linhas[r].Length; ++c)
       {
         pista.PQuads[r, c] = (byte) linhas[r][c];
-        if ("^>v<".IndexOf(linhas[r][c]) >= 0)
+        int seta = "^>v<".IndexOf(linhas[r][c]);
+        if (seta >= 0)
         {
           linha = r;
           coluna = c;
-          dir = "^>v<".IndexOf(linhas[r][c]);
+          dir = seta;
         }
       }
     }

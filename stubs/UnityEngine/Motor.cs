@@ -78,9 +78,9 @@ namespace UnityEngine
     /// <summary>A prefab, or a TextAsset read from Resources/path.txt in the build output; null when neither is there.</summary>
     public static Object Load(string path)
     {
-      string arquivo = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt");
       if (modelos.TryGetValue(path, out Object modelo))
         return modelo;
+      string arquivo = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt");
       return File.Exists(arquivo) ? new TextAsset { text = File.ReadAllText(arquivo) } : null;
     }
   }
