@@ -61,7 +61,7 @@ public class MenuControles : MonoBehaviour
     PlayerPrefs.SetString("acelerar", "A");
   }
 
-  public virtual void FixedUpdate()
+  public virtual void Update()
   {
     if (Input.GetKey(KeyCode.Return))
       this.clickOk();

@@ -44,7 +44,7 @@ public class MenuDificuldade : MonoBehaviour
     PlayerPrefs.SetInt("nivel", 10);
   }
 
-  public virtual void FixedUpdate()
+  public virtual void Update()
   {
     // Enter saves and leaves right away, using whatever selection is currently marked.
     if (Input.GetKey(KeyCode.Return))

@@ -53,7 +53,7 @@ public class MenuOpcoesRotacao : MonoBehaviour
       PlayerPrefs.SetInt("rotacao_inverter", 0);
   }
 
-  public virtual void FixedUpdate()
+  public virtual void Update()
   {
     // Flips the sign of the tilt preview when inversion is marked.
     int sentido = !this.opcao_inverter.renderer.enabled ? 1 : -1;
