@@ -60,13 +60,13 @@ public class MenuOpcoesRotacao : MonoBehaviour
     Vector3 posicaoX = this.opcao_quadrado_x.transform.position;
     // Each marker slides around x=0.9 in proportion to one accelerometer axis; an acceleration of
     // 1 puts it at 1.8 and -1 puts it at 0, so the player can see which axis responds.
-    posicaoX.x = 0.9f + 0.9f * Input.acceleration.x * (float) sentido;
+    posicaoX.x = 0.9f + 0.9f * Input.acceleration.x * sentido;
     this.opcao_quadrado_x.transform.position = posicaoX;
     Vector3 posicaoY = this.opcao_quadrado_y.transform.position;
-    posicaoY.x = 0.9f + 0.9f * Input.acceleration.y * (float) sentido;
+    posicaoY.x = 0.9f + 0.9f * Input.acceleration.y * sentido;
     this.opcao_quadrado_y.transform.position = posicaoY;
     Vector3 posicaoZ = this.opcao_quadrado_z.transform.position;
-    posicaoZ.x = 0.9f + 0.9f * Input.acceleration.z * (float) sentido;
+    posicaoZ.x = 0.9f + 0.9f * Input.acceleration.z * sentido;
     this.opcao_quadrado_z.transform.position = posicaoZ;
     if (Input.GetKey(KeyCode.Return))
       this.clickOk();

@@ -25,9 +25,9 @@ public class menu_dados_pista : MonoBehaviour
     pista.carregaPista(this.objPista, nomePista);
     // Fits the track grid into a 9-column by 6-row area; for example a 12x18 grid gives 6/12=0.5
     // and 9/18=0.5, so the scale is 0.005.
-    float proporcaoLinhas = 6f / (float) pista.rows;
-    float proporcaoColunas = 9f / (float) pista.cols;
-    float menor = (double) proporcaoLinhas <= (double) proporcaoColunas ? proporcaoLinhas : proporcaoColunas;
+    float proporcaoLinhas = 6f / pista.rows;
+    float proporcaoColunas = 9f / pista.cols;
+    float menor = proporcaoLinhas <= proporcaoColunas ? proporcaoLinhas : proporcaoColunas;
     float escala = menor * 0.01f;
     this.objPista.transform.localScale = new Vector3(escala, escala, escala);
   }

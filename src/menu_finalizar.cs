@@ -16,7 +16,7 @@ public class menu_finalizar : MonoBehaviour
     // collider.
     if (Input.touchCount <= 0)
       return;
-    Ray ray = Camera.main.ScreenPointToRay((Vector3) Input.GetTouch(0).position);
+    Ray ray = Camera.main.ScreenPointToRay(Input.GetTouch(0).position);
     RaycastHit hit = new RaycastHit();
     if (!Physics.Raycast(ray, out hit) || hit.collider != this.collider)
       return;

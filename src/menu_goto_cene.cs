@@ -33,7 +33,7 @@ public class menu_goto_cene : MonoBehaviour
     // Touch input is handled here, since OnMouseDown covers only the mouse.
     if (Input.touchCount <= 0)
       return;
-    Ray ray = Camera.main.ScreenPointToRay((Vector3) Input.GetTouch(0).position);
+    Ray ray = Camera.main.ScreenPointToRay(Input.GetTouch(0).position);
     RaycastHit hit = new RaycastHit();
     if (!Physics.Raycast(ray, out hit) || hit.collider != this.collider)
       return;

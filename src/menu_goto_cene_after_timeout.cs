@@ -45,7 +45,7 @@ public class menu_goto_cene_after_timeout : MonoBehaviour
   {
     // Fires once the timeout passes, and keeps calling doit each physics step until the scene
     // changes.
-    if ((double) Time.time <= (double) this.nextDoit)
+    if (Time.time <= this.nextDoit)
       return;
     this.doit();
   }

@@ -17,7 +17,7 @@ public class pista : MonoBehaviour
   /// A 255x255 grid, so both rows and cols must stay under 255.
   /// </summary>
   [NonSerialized]
-  public static byte[,] PQuads = (byte[,]) Array.CreateInstance(typeof (byte), 255, 255);
+  public static byte[,] PQuads = new byte[255, 255];
   [NonSerialized]
   public static pistaCaminhoPista[] CaminhoPista = new pistaCaminhoPista[pista.MAXCAMINHO];
   [NonSerialized]
@@ -118,11 +118,11 @@ public class pista : MonoBehaviour
     int linhaLargada = linha;
     int colunaLargada = coluna;
     pista.iniDir = dir * 90;
-    Vector3 largada = new Vector3((float) (coluna * 100), 0.0f, (float) (-linha * 100));
+    Vector3 largada = new Vector3(coluna * 100, 0.0f, -linha * 100);
     // Two abreast, 15 either side of the centre line: the first pair 40 behind the line, each next
     // pair 20 further back.
     for (int slot = 1; slot <= 10; ++slot)
-      pista.Posicao[slot] = largada + Quaternion.Euler(0.0f, (float) pista.iniDir, 0.0f) * new Vector3(slot % 2 == 1 ? -15f : 15f, 0.0f, (float) (-40 - 20 * ((slot - 1) / 2)));
+      pista.Posicao[slot] = largada + Quaternion.Euler(0.0f, pista.iniDir, 0.0f) * new Vector3(slot % 2 == 1 ? -15f : 15f, 0.0f, -40 - 20 * ((slot - 1) / 2));
     int quads = 0;
     do
     {
@@ -149,9 +149,9 @@ public class pista : MonoBehaviour
       }
       else if (peca != (dir % 2 == 1 ? '-' : '|'))
         return;
-      Vector3 pos = new Vector3((float) (coluna * 100), 0.0f, (float) (-linha * 100));
-      pista.criaPecaPista(objPista, prefab, pos, Quaternion.Euler(0.0f, (float) angulo, 0.0f));
-      pista.criaPecaPista(objPista, pista.prefabWayPoint, pos, Quaternion.Euler(0.0f, (float) (dir * 90), 0.0f));
+      Vector3 pos = new Vector3(coluna * 100, 0.0f, -linha * 100);
+      pista.criaPecaPista(objPista, prefab, pos, Quaternion.Euler(0.0f, angulo, 0.0f));
+      pista.criaPecaPista(objPista, pista.prefabWayPoint, pos, Quaternion.Euler(0.0f, dir * 90, 0.0f));
       pistaCaminhoPista ponto = new pistaCaminhoPista();
       ponto.left = coluna * 100;
       ponto.Top = linha * 100;

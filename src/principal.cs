@@ -109,7 +109,7 @@ public class principal : MonoBehaviour
     Quaternion rotacao = transform.localRotation;
     Vector3 angulos = rotacao.eulerAngles;
     // Every car faces the track's starting direction around the y axis.
-    angulos.y = (float) pista.iniDir;
+    angulos.y = pista.iniDir;
     rotacao.eulerAngles = angulos;
     transform.localRotation = rotacao;
     MoveCar component = (MoveCar) transform.GetComponent(typeof (MoveCar));
@@ -124,10 +124,10 @@ public class principal : MonoBehaviour
   /// </summary>
   public static void CalculaPosicoes()
   {
-    GameObject carro = (GameObject) null;
-    GameObject outroCarro = (GameObject) null;
-    MoveCar moveCarro = (MoveCar) null;
-    MoveCar moveOutro = (MoveCar) null;
+    GameObject carro = null;
+    GameObject outroCarro = null;
+    MoveCar moveCarro = null;
+    MoveCar moveOutro = null;
     int voltasCarro = 0;
     int voltasOutro = 0;
     int pontoCarro = 0;
