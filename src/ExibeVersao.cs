@@ -13,7 +13,7 @@ public class ExibeVersao : MonoBehaviour
   /// <summary>
   /// Writes the version value into the TextMesh once, when the scene starts.
   /// </summary>
-  public virtual void Start() => ((TextMesh) this.versao.GetComponent(typeof(TextMesh))).text = "" + _versao.versao;
+  public virtual void Start() => this.versao.GetComponent<TextMesh>().text = _versao.versao;
 
   public virtual void Main()
   {

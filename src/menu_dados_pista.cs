@@ -20,8 +20,8 @@ public class menu_dados_pista : MonoBehaviour
     // the current list length.
     menu_dados_pista.nomesPistas = pista.getNomesPistas();
     string nomePista = menu_dados_pista.nomesPistas[principal.nPista];
-    ((TextMesh) this.objNomePista.GetComponent(typeof(TextMesh))).text = nomePista;
-    ((TextMesh) this.objVoltas.GetComponent(typeof(TextMesh))).text = "" + principal.voltas;
+    this.objNomePista.GetComponent<TextMesh>().text = nomePista;
+    this.objVoltas.GetComponent<TextMesh>().text = "" + principal.voltas;
     pista.carregaPista(this.objPista, nomePista);
     // Fits the track grid into a 9-column by 6-row area; for example a 12x18 grid gives 6/12=0.5
     // and 9/18=0.5, so the scale is 0.005.

@@ -112,8 +112,7 @@ public class principal : MonoBehaviour
     angulos.y = pista.iniDir;
     rotacao.eulerAngles = angulos;
     transform.localRotation = rotacao;
-    MoveCar component = (MoveCar) transform.GetComponent(typeof (MoveCar));
-    component.posicao = principal.QtdCarros;
+    transform.GetComponent<MoveCar>().posicao = principal.QtdCarros;
   }
 
   public virtual void FixedUpdate() => principal.CalculaPosicoes();
@@ -142,7 +141,7 @@ public class principal : MonoBehaviour
     foreach (GameObject item in carros)
     {
       carro = item;
-      moveCarro = (MoveCar) carro.transform.GetComponent(typeof (MoveCar));
+      moveCarro = carro.transform.GetComponent<MoveCar>();
       if (carro.activeSelf)
       {
         moveCarro.posicao = ++principal.QtdCarros;
@@ -155,24 +154,21 @@ public class principal : MonoBehaviour
     for (int index1 = 0; index1 < carros.Length; ++index1)
     {
       carro = carros[index1];
-      moveCarro = (MoveCar) carro.transform.GetComponent(typeof (MoveCar));
+      moveCarro = carro.transform.GetComponent<MoveCar>();
       voltasCarro = moveCarro.getVoltas();
       pontoCarro = moveCarro.getPonto();
       distCarro = moveCarro.Carrinho_DistPonto;
       for (int index2 = 0; index2 < carros.Length; ++index2)
       {
         outroCarro = carros[index2];
-        moveOutro = (MoveCar) outroCarro.transform.GetComponent(typeof (MoveCar));
+        moveOutro = outroCarro.transform.GetComponent<MoveCar>();
         voltasOutro = moveOutro.getVoltas();
         pontoOutro = moveOutro.getPonto();
         distOutro = moveOutro.Carrinho_DistPonto;
-        bool trocar = false;
         // The other car is ahead if it has more laps, or the same laps and a later waypoint, or
         // the same waypoint and a larger distance; it takes the better position only if its
         // current number is higher.
         if ((voltasOutro == voltasCarro && pontoOutro == pontoCarro && distOutro > distCarro || (voltasOutro == voltasCarro && pontoOutro > pontoCarro || voltasOutro > voltasCarro)) && moveOutro.posicao > moveCarro.posicao)
-          trocar = true;
-        if (trocar)
         {
           int posicaoTemp = moveOutro.posicao;
           moveOutro.posicao = moveCarro.posicao;

@@ -72,7 +72,6 @@ namespace UnityEngine
     public override string name { get => gameObject.name; set => gameObject.name = value; }
     public Transform transform => gameObject.transform;
     public Collider collider => gameObject.collider;
-    public Component GetComponent(Type type) => gameObject.GetComponent(type);
     public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
     internal Component Clona() => (Component) MemberwiseClone();
   }
