@@ -21,9 +21,9 @@ public class MenuDificuldade : MonoBehaviour
     this.desmarcaTodos();
     // A stored 6 selects easy and 8 selects medium; any other value, including a missing key,
     // falls back to hard.
-    if (PlayerPrefs.GetInt("nivel") == 6)
+    if (PlayerPrefs.GetInt("nivel") == (int) Dificuldade.FACIL)
       this.facil.renderer.enabled = true;
-    else if (PlayerPrefs.GetInt("nivel") == 8)
+    else if (PlayerPrefs.GetInt("nivel") == (int) Dificuldade.MEDIO)
       this.medio.renderer.enabled = true;
     else
       this.dificil.renderer.enabled = true;
@@ -36,12 +36,12 @@ public class MenuDificuldade : MonoBehaviour
   public virtual void gravaPreferencias()
   {
     if (this.facil.renderer.enabled)
-      PlayerPrefs.SetInt("nivel", 6);
+      PlayerPrefs.SetInt("nivel", (int) Dificuldade.FACIL);
     if (this.medio.renderer.enabled)
-      PlayerPrefs.SetInt("nivel", 8);
+      PlayerPrefs.SetInt("nivel", (int) Dificuldade.MEDIO);
     if (!this.dificil.renderer.enabled)
       return;
-    PlayerPrefs.SetInt("nivel", 10);
+    PlayerPrefs.SetInt("nivel", (int) Dificuldade.DIFICIL);
   }
 
   public virtual void Update()
